@@ -1,0 +1,7 @@
+namespace Melmedex.Rom.Interop.Interfaces.Mesh
+{
+    public interface IPolygonDefinition : IElementDefinition
+    {
+        int NodeCount { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Melmedex.Rom.Interop.Interfaces.Mesh
+{
+    public interface IPolyhedronDefinition : IElementDefinition
+    {
+        IPolygonDefinition AddFace();
+        int FaceCount { get; }
+    }
+}
