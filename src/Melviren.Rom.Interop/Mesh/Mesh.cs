@@ -12,7 +12,7 @@ namespace Melmedex.Rom.Interop.Mesh
   /// <summary>
   /// Represents ROM project mesh.
   /// </summary>
-  internal class Mesh : IRomMesh
+  internal class Mesh : IRomMesh, IMeshBuilder, IMeshQuery
   {
     #region Private fields
 
@@ -27,6 +27,7 @@ namespace Melmedex.Rom.Interop.Mesh
     private ElementRepository _elementRepository;
     private SupportRepository _supportRepository;
     private RegionRepository _regionRepository;
+    private ExteriorMesh _exteriorMesh;
 
     #endregion
 
@@ -236,7 +237,12 @@ namespace Melmedex.Rom.Interop.Mesh
     /// <inheritdoc/>
     public IExteriorMesh GetExteriorMesh()
     {
-      throw new NotImplementedException();
+      if (_exteriorMesh == null && _meshData.ExteriorMesh != null)
+      {
+        _exteriorMesh = new ExteriorMesh(_meshData.ExteriorMesh, null, this);
+        _exteriorMesh.BuildRegion();
+      }
+      return _exteriorMesh;
     }
 
     /// <inheritdoc/>

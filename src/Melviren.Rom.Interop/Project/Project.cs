@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Melmedex.Rom.Interop.Common;
-using Melmedex.Rom.Interop.Common.RomObject;
 using Melmedex.Rom.Interop.Configuration;
 using Melmedex.Rom.Interop.Internal;
 using Melmedex.Rom.Interop.Interfaces.Mesh;
@@ -202,6 +201,11 @@ namespace Melmedex.Rom.Interop.Project
           {
             entry.Value.Dispose();
           }
+        }
+
+        foreach (Mesh.RomObjects.SupportData supportData in _supportDatas.Values)
+        {
+          supportData.Dispose();
         }
       }
 

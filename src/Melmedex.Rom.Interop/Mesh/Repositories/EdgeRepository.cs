@@ -11,7 +11,7 @@ using System.Linq;
 
 namespace Melmedex.Rom.Interop.Mesh.Repositories
 {
-    internal class EdgeRepository : IEdgeQuery
+    internal class EdgeRepository : IEdgeQuery, IReadOnlyList<IEdge>
     {
         private readonly EdgeData _edgeData;
         private readonly IMeshQuery _meshQuery;
@@ -73,7 +73,8 @@ namespace Melmedex.Rom.Interop.Mesh.Repositories
 
         public IEdge GetEdgeById(int edgeId)
         {
-            return new EdgeWrapper(this, GetEdgeIndexById(edgeId));
+            int index = GetEdgeIndexById(edgeId);
+            return index != -1 ? new EdgeWrapper(this, index) : null;
         }
 
         public IReadOnlyList<INode> GetNodesConnectedToEdge(int edgeIndex)
@@ -84,6 +85,16 @@ namespace Melmedex.Rom.Interop.Mesh.Repositories
                 return connectedNodes.Select(id => _meshQuery.NodeQuery.GetNodeById(id)).ToList();
             }
             return connectedNodes.Select(index => new NodeWrapper(_meshQuery.NodeQuery, index)).ToList();
+        }
+
+        public IReadOnlyList<IFace> GetFacesConnectedToEdge(int edgeIndex)
+        {
+            throw new NotImplementedException();
+        }
+
+        public IReadOnlyList<IElement> GetElementsConnectedToEdge(int edgeIndex)
+        {
+            throw new NotImplementedException();
         }
 
         public IEnumerator<IEdge> GetEnumerator()

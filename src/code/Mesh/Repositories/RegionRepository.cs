@@ -4,7 +4,7 @@ using Melmedex.Rom.Interop.Interfaces.Mesh;
 
 namespace Melmedex.Rom.Interop.Mesh.Repositories
 {
-    internal partial class RegionRepository : IRegionQuery
+    internal partial class RegionRepository : IRegionQuery, IReadOnlyList<IRegion>
     {
         private readonly Mesh _mesh;
         private readonly IReadOnlyList<Configuration.RegionCfg> _regionCfgs;

@@ -4,7 +4,7 @@ using Melmedex.Rom.Interop.Interfaces.Mesh;
 
 namespace Melmedex.Rom.Interop.Mesh.Repositories
 {
-    internal partial class SupportRepository : ISupportQuery
+    internal partial class SupportRepository : ISupportQuery, IReadOnlyList<ISupport>
     {
         private readonly IReadOnlyList<RomObjects.SupportData> _supports;
         private Dictionary<string, int> _supportIndexesById;

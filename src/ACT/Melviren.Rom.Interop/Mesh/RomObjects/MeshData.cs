@@ -189,6 +189,16 @@ namespace Melmedex.Rom.Interop.Mesh.RomObjects
                     _nodeData.Dispose();
                 }
 
+                if (_exteriorMesh != null)
+                {
+                    _exteriorMesh.Dispose();
+                }
+
+                foreach (RegionData region in _regionDatas)
+                {
+                    region.Dispose();
+                }
+
                 if (_supportDatas != null)
                 {
                     foreach (SupportData support in _supportDatas)

@@ -13,7 +13,7 @@ using INode = Melmedex.Rom.Interop.Interfaces.Mesh.INode;
 
 namespace Melmedex.Rom.Interop.Mesh.Repositories
 {
-    internal class FaceRepository : IFaceQuery
+    internal class FaceRepository : IFaceQuery, IReadOnlyList<IFace>
     {
         #region Private Attributes
         private readonly IMeshQuery _meshQuery;
@@ -112,7 +112,8 @@ namespace Melmedex.Rom.Interop.Mesh.Repositories
         }
         public IFace GetFaceById(int faceId)
         {
-            return new FaceWrapper(this, GetFaceIndexById(faceId));
+            int index = GetFaceIndexById(faceId);
+            return index != -1 ? new FaceWrapper(this, index) : null;
         }
         public IReadOnlyList<INode> GetNodesConnectedToFace(int faceIndex)
         {

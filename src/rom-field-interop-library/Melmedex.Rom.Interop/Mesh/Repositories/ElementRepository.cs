@@ -13,7 +13,7 @@ using INode = Melmedex.Rom.Interop.Interfaces.Mesh.INode;
 
 namespace Melmedex.Rom.Interop.Mesh.Repositories
 {
-    internal class ElementRepository : IElementQuery
+    internal class ElementRepository : IElementQuery, IReadOnlyList<IElement>
     {
         #region Private Attributes
 

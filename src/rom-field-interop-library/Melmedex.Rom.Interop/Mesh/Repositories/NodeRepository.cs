@@ -9,7 +9,7 @@ using Melmedex.Rom.Interop.Mesh.Wrappers;
 
 namespace Melmedex.Rom.Interop.Mesh.Repositories
 {
-    internal class NodeRepository : INodeQuery
+    internal class NodeRepository : INodeQuery, IReadOnlyList<INode>
     {
         #region Private Attributes
 
