@@ -1,5 +1,6 @@
 using System;
-using System.Collections.ObjectModel;
+using System.Collections;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace Melmedex.Rom.Interop.Common
@@ -8,7 +9,7 @@ namespace Melmedex.Rom.Interop.Common
     /// Array of fixed size, pinned in memory, whose address is handed to the unmanaged library.
     /// </summary>
     /// <typeparam name="T">Type of the items.</typeparam>
-    internal sealed class PinnedArray<T> : Collection<T>, IDisposable where T : struct
+    internal sealed class PinnedArray<T> : IList<T>, IReadOnlyList<T>, IDisposable where T : struct
     {
         #region Attributes
 
@@ -23,12 +24,10 @@ namespace Melmedex.Rom.Interop.Common
         /// Creates and pins an array of the given size.
         /// </summary>
         /// <param name="count">Number of items.</param>
-        public PinnedArray(int count) : this(new T[count]) { }
-
-        private PinnedArray(T[] array) : base(array)
+        public PinnedArray(int count)
         {
-            _array = array;
-            _handle = GCHandle.Alloc(array, GCHandleType.Pinned);
+            _array = new T[count];
+            _handle = GCHandle.Alloc(_array, GCHandleType.Pinned);
         }
 
         #endregion
@@ -71,6 +70,46 @@ namespace Melmedex.Rom.Interop.Common
                 _handle.Free();
             }
         }
+
+        #endregion
+
+        #region IList<T>: a fixed size list over the array
+
+        public T this[int index]
+        {
+            get { return _array[index]; }
+            set { _array[index] = value; }
+        }
+
+        public int Count
+        {
+            get { return _array.Length; }
+        }
+
+        public bool IsReadOnly
+        {
+            get { return false; }
+        }
+
+        public int IndexOf(T item) => Array.IndexOf(_array, item);
+
+        public bool Contains(T item) => IndexOf(item) >= 0;
+
+        public void CopyTo(T[] array, int arrayIndex) => _array.CopyTo(array, arrayIndex);
+
+        public IEnumerator<T> GetEnumerator() => ((IEnumerable<T>)_array).GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        public void Add(T item) => throw new NotSupportedException("The array has a fixed size.");
+
+        public void Insert(int index, T item) => throw new NotSupportedException("The array has a fixed size.");
+
+        public bool Remove(T item) => throw new NotSupportedException("The array has a fixed size.");
+
+        public void RemoveAt(int index) => throw new NotSupportedException("The array has a fixed size.");
+
+        public void Clear() => throw new NotSupportedException("The array has a fixed size.");
 
         #endregion
     }
