@@ -1,6 +1,5 @@
 // Stand-in for the maker's native ROM library (Rom.Api): errors, release, identifiers, selectable
 // state, containers, persistence, configuration check, and the generic results evaluation configuration.
-#include <cstring>
 
 #include "RomApi.h"
 

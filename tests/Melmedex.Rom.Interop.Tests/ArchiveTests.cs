@@ -92,7 +92,8 @@ namespace Melmedex.Rom.Interop.Tests
             resumed.Resume(file);
             Assert.Equal(project, resumed.ProjectFilePath);
             Assert.Equal(cfg.GetHash(), resumed.GetHash());
-            resumed.ProjectCfg = new ProjectBldCfg().ProjectCfg;
+            using var empty = new ProjectBldCfg();
+            resumed.ProjectCfg = empty.ProjectCfg;
             Assert.NotEqual(cfg.GetHash(), resumed.GetHash());
         }
 

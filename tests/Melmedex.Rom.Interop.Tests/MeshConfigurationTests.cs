@@ -13,26 +13,7 @@ namespace Melmedex.Rom.Interop.Tests
         public void ConfigurationIsCheckedSavedAndResumedWithEveryValue()
         {
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".meshcfg");
-            using var cfg = new MeshDataCfg { Unit = "mm" };
-            cfg.NodeDataCfg.Count = 8;
-            cfg.NodeDataCfg.Dimension = 3;
-            StdElementDataCfg std = cfg.ElementDataCfg.ConfigureStdElementData();
-            std.Count = 1;
-            std.ConnectivityTableSize = 8;
-            PolygonDataCfg polygons = cfg.ElementDataCfg.ConfigureUserElementData().ConfigurePolygonData();
-            polygons.Count = 2;
-            polygons.ConnectivityTableSize = 9;
-            RegionCfg region = cfg.AddRegion();
-            region.SolverId = "body";
-            region.Caption = "Body";
-            SupportCfg nodes = region.AddSupport();
-            nodes.SolverId = "body.nodes";
-            nodes.EntitiesType = SupportEntityType.Node;
-            nodes.EntityCount = 8;
-            SupportCfg elements = region.AddSupport();
-            elements.SolverId = "body.elements";
-            elements.EntitiesType = SupportEntityType.Element;
-            elements.EntityCount = 3;
+            using MeshDataCfg cfg = MeshTests.MixedMeshCfg();
             cfg.Check();
             cfg.Save(file);
 
@@ -41,19 +22,20 @@ namespace Melmedex.Rom.Interop.Tests
 
             Assert.Equal("mm", resumed.Unit);
             Assert.Equal(MeshState.RawData, resumed.MeshState);
-            Assert.Equal(8u, resumed.NodeDataCfg.Count);
-            Assert.Equal(24u, resumed.NodeDataCfg.CoordinateTableSize);
+            Assert.Equal(12u, resumed.NodeDataCfg.Count);
+            Assert.Equal(36u, resumed.NodeDataCfg.CoordinateTableSize);
             Assert.True(resumed.ElementDataCfg.TryGetStdElementDataCfg(out StdElementDataCfg resumedStd));
-            Assert.Equal((1u, 8u), (resumedStd.Count, resumedStd.ConnectivityTableSize));
+            Assert.Equal((2u, 12u), (resumedStd.Count, resumedStd.ConnectivityTableSize));
             Assert.True(resumed.ElementDataCfg.TryGetUserElementDataCfg(out UserElementDataCfg user));
             Assert.True(user.TryGetPolygonDataCfg(out PolygonDataCfg resumedPolygons));
-            Assert.False(user.TryGetPolyhedronDataCfg(out _));
-            Assert.Equal((2u, 9u), (resumedPolygons.Count, resumedPolygons.ConnectivityTableSize));
+            Assert.True(user.TryGetPolyhedronDataCfg(out PolyhedronDataCfg resumedPolyhedra));
+            Assert.Equal((1u, 17u), (resumedPolyhedra.Count, resumedPolyhedra.ConnectivityTableSize));
+            Assert.Equal((1u, 6u), (resumedPolygons.Count, resumedPolygons.ConnectivityTableSize));
             RegionCfg resumedRegion = Assert.Single(resumed.RegionCfgs);
             Assert.Equal(("body", "Body"), (resumedRegion.SolverId, resumedRegion.Caption));
             Assert.Equal(new[] { "body.nodes", "body.elements" }, resumed.SupportCfgs.Select(s => s.SolverId));
             SupportCfg resumedElements = resumed.GetSupportCfg("body.elements");
-            Assert.Equal((SupportEntityType.Element, 3u), (resumedElements.EntitiesType, resumedElements.EntityCount));
+            Assert.Equal((SupportEntityType.Element, 4u), (resumedElements.EntitiesType, resumedElements.EntityCount));
             Assert.Equal(cfg.GetHash(), resumed.GetHash());
             resumed.Unit = "m";
             Assert.NotEqual(cfg.GetHash(), resumed.GetHash());

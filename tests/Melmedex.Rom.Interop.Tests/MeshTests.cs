@@ -12,7 +12,7 @@ namespace Melmedex.Rom.Interop.Tests
 {
     public class MeshTests
     {
-        private static MeshDataCfg MixedMeshCfg()
+        internal static MeshDataCfg MixedMeshCfg()
         {
             var cfg = new MeshDataCfg { Unit = "mm" };
             cfg.NodeDataCfg.Count = 12;

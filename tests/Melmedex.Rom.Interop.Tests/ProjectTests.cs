@@ -44,6 +44,9 @@ namespace Melmedex.Rom.Interop.Tests
             using IProject empty = ProjectFactory.CreateNewProject();
             Assert.Empty(empty.Fields);
             Assert.Empty(empty.ParametricSpace);
+            using var again = (Project.Project)ProjectFactory.LoadProject(file);
+            Assert.True(again.Equals((Project.Project)project));
+            Assert.False(again.Equals((Project.Project)empty));
         }
 
         [Fact]
@@ -58,6 +61,7 @@ namespace Melmedex.Rom.Interop.Tests
             disp.Evaluate(point, "ux", data);
             Assert.Equal(new double[] { 7, 5, 3 }, data.Values);
             Assert.Equal(("nodes", 3u), (data.SupportId, data.ResultSize));
+            Assert.Equal(SupportEntityType.Node, ((EvaluationData)data).SupportConfiguration.EntitiesType);
             data.ComputeScalarValues(ScalarProcessingFlag.RomScalarMin | ScalarProcessingFlag.RomScalarMax | ScalarProcessingFlag.RomScalarAverage);
             Assert.Equal((3.0, 7.0, 5.0), (data.GetScalarValue(ScalarProcessingFlag.RomScalarMin),
                 data.GetScalarValue(ScalarProcessingFlag.RomScalarMax), data.GetScalarValue(ScalarProcessingFlag.RomScalarAverage)));
