@@ -507,14 +507,13 @@ struct MeshData : Body, Persistable {
             r->write(os);
         }
     }
-    void read(std::istream& is, const std::string& path) override {
-        MeshData tmp;
-        tmp.load(is);
+    void read(std::istream& is, const std::string&) override {
         if (!initialized) {
-            auto again = openIn(path);
-            load(again);
+            load(is);
             return;
         }
+        MeshData tmp;
+        tmp.load(is);
         copyBody(*this, tmp);
         if (supports.size() != tmp.supports.size()) fail("The file does not hold the same supports as the mesh it is read into.");
         for (size_t i = 0; i < supports.size(); i++) copyTable(supports[i]->entities, tmp.supports[i]->entities);
