@@ -103,7 +103,10 @@ namespace Melmedex.Rom.Interop.Mesh.Crawlers
         {
             this._currentIndex++;
             if (this._currentConnectivityIndex > -1)
+            {
+                while (this.FaceCrawler.MoveNext() != null) ;
                 this._currentConnectivityIndex += this.FaceCrawler.CurrentSize + 1;
+            }
             else
                 this._currentConnectivityIndex = 0;
 
