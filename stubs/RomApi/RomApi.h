@@ -1,5 +1,5 @@
 // Stand-in for the maker's native ROM library (Rom.Api): not the real runtime. Written from the
-// callers in src/obsavel/AnsRomInterop/Internal/Wrapper.cs; see README.md beside this file.
+// callers in src/Internal/Wrapper.cs; see README.md beside this file.
 #pragma once
 #include <cstdint>
 #include <fstream>
