@@ -37,11 +37,11 @@ public sealed class Archive : RomObject, IDisposable
     /// <param name="solverFile">Path to the file</param>
     public void AddSolverFile( String solverFile ) { DoCall( Wrapper.RomArchiveAddSolverFile, solverFile ); }
 
-    /// <summary> Closes the library smr and deletes the temp folder.</summary>
+    /// <summary> Closes the archive and deletes the temporary folder.</summary>
     public void Close() { DoCall( Wrapper.RomArchiveClose ); }
 
-    /// <summary> Opens an smr library and register the path of the temporary folder.</summary>
-    /// <param name="filePath">Path to the library</param>
+    /// <summary> Opens an archive and registers the path of the temporary folder.</summary>
+    /// <param name="filePath">Path to the archive</param>
     public void Open( String filePath ) { DoCall( Wrapper.RomArchiveOpen, filePath ); }
     #endregion
 

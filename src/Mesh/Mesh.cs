@@ -67,13 +67,13 @@ namespace Melmedex.Rom.Interop.Mesh
 
     /// <summary>
     /// Region query object for internal operations that only need to query
-    /// objects from the roughse repositories of regions.
+    /// objects from the repositories of regions.
     /// </summary>
     internal IRegionQuery RegionQuery => _regionRepository;
 
     /// <summary>
     /// Support query object for internal operations that only need to query
-    /// objects from the roughse repositories of supports.
+    /// objects from the repositories of supports.
     /// </summary>
     internal ISupportQuery SupportQuery => _supportRepository;
 
@@ -294,7 +294,7 @@ namespace Melmedex.Rom.Interop.Mesh
     }
     #endregion
 
-    #region Element query
+    #region Support query
 
     /// <inheritdoc/>
     public IReadOnlyList<ISupport> Supports => _supportRepository;

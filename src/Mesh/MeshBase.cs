@@ -33,7 +33,7 @@ namespace Melmedex.Rom.Interop.Mesh
 
     #endregion
 
-    #region IGridMesh
+    #region IMeshBase
 
     /// <summary>
     /// Every mesh has a whole mesh, i.e. for for the whole mesh

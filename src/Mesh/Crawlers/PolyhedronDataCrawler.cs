@@ -45,7 +45,7 @@ namespace Melmedex.Rom.Interop.Mesh.Crawlers
 
         #endregion
 
-        #region IPolyhedralDefinition members
+        #region IPolyhedronDefinition members
 
         public IList<int> NodeIds => throw new InvalidOperationException("A polyhedron must be defined by its faces.");
 

@@ -51,7 +51,7 @@ namespace Melmedex.Rom.Interop.Mesh.Crawlers
 
         #endregion
 
-        #region IElementDefinition and IMinimalElementDefinition
+        #region IElementDefinition
 
         /// <inheritdoc/>
         public int Id
