@@ -58,9 +58,7 @@ namespace Melmedex.Rom.Interop.Configuration
         {
             get
             {
-                var p = M.RomProjectBldCfgGetProjectFilePath(this.Ptr);
-
-                return RomObject.RetToString(p, false);
+                return RetToString(M.RomProjectBldCfgGetProjectFilePath(Ptr), false);
             }
             set
             {

@@ -20,8 +20,7 @@ namespace Melmedex.Rom.Interop.Internal
             if (obj.Ptr != IntPtr.Zero)
             {
                 _cache.Remove(obj.Ptr);
-                var weak_ref = new WeakReference(obj);
-                _cache.Add(obj.Ptr, weak_ref);
+                _cache.Add(obj.Ptr, new WeakReference(obj));
             }
         }
 

@@ -60,8 +60,7 @@ namespace Melmedex.Rom.Interop.Project
             get
             { 
                 //Ignore exceptions.
-                string support = RetToString(DoNoThrowCall<IntPtr>(Internal.Wrapper.RomEvaluationDataGetSupportId), false);
-                return support;
+                return RetToString(DoNoThrowCall<IntPtr>(Internal.Wrapper.RomEvaluationDataGetSupportId), false);
             }
         }
 

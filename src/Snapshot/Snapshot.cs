@@ -25,8 +25,7 @@ namespace Melmedex.Rom.Interop.Snapshot
         {
             get
             {
-                var c = DoCallRet<IntPtr>(Internal.Wrapper.RomSnapshotGetConfiguration);
-                return GetObjectWrapper<SnapshotCfg>(c); 
+                return GetObjectWrapper<SnapshotCfg>(DoCallRet<IntPtr>(Internal.Wrapper.RomSnapshotGetConfiguration));
             }
         }
 

@@ -195,7 +195,7 @@ namespace Melmedex.Rom.Interop.Mesh.Crawlers
         {
             int count = ElementHelper.NodeCountByType[Type];
             CheckRemainingSpace(count);
-            _nodeIds = (IList<int>)_data.ConnectivityTable.CreateSegment(_currentConnectivityIndex, count);
+            _nodeIds = _data.ConnectivityTable.CreateSegment(_currentConnectivityIndex, count);
         }
 
         private void CheckCrawlerIsReset()
