@@ -500,10 +500,10 @@ namespace Melmedex.Rom.Interop.Internal
     public static extern nint RomMeshDataGetMutableElementData(nint meshData, ref RomUnion elemData);
 
     [DllImport(DLL_NAME, CallingConvention = CallingConvention.Cdecl)]
-    public static extern nint RomMeshDataGetMutableEdgeData(nint regionData, ref RomUnion edgeData);
+    public static extern nint RomMeshDataGetMutableEdgeData(nint meshData, ref RomUnion edgeData);
 
     [DllImport(DLL_NAME, CallingConvention = CallingConvention.Cdecl)]
-    public static extern nint RomMeshDataGetMutableFaceData(nint regionData, ref RomUnion faceData);
+    public static extern nint RomMeshDataGetMutableFaceData(nint meshData, ref RomUnion faceData);
 
     [DllImport(DLL_NAME, CallingConvention = CallingConvention.Cdecl)]
     public static extern nint RomMeshDataGetMutableNodeData(nint meshData, ref RomUnion nodeData);

@@ -14,7 +14,7 @@ namespace Melmedex.Rom.Interop.Snapshot
             _mustCallRelease = true;
         }
 
-        private SnapshotCache(IntPtr persistable): base(persistable)
+        private SnapshotCache(IntPtr ptr): base(ptr)
         {
             _mustCallRelease = false;
         }
