@@ -151,7 +151,16 @@ namespace Melmedex.Rom.Interop.Tests
                 builder.AddEdge(1);
                 builder.AddEdge(2);
                 Assert.Throws<IndexOutOfRangeException>(() => builder.AddEdge(3));
-                builder.AddPolygon(5).NodeCount = 5;
+                IPolygonDefinition polygon = builder.AddPolygon(5);
+                polygon.NodeCount = 5;
+                IFaceDefinition face = builder.AddFace(1);
+                face.NodeCount = 4;
+                IPolygonDefinition polyhedronFace = builder.AddPolyhedron(7).AddFace();
+                polyhedronFace.NodeCount = 3;
+                Assert.Throws<IndexOutOfRangeException>(() => face.NodeCount = 20);
+                Assert.Throws<IndexOutOfRangeException>(() => polygon.NodeCount = 20);
+                Assert.Throws<IndexOutOfRangeException>(() => polyhedronFace.NodeCount = 20);
+                Assert.Equal((4, 5, 3), (face.NodeCount, polygon.NodeCount, polyhedronFace.NodeCount));
                 Assert.Throws<IndexOutOfRangeException>(() => builder.AddPolygon(6));
             }
 

@@ -55,6 +55,8 @@ namespace Melmedex.Rom.Interop.Mesh.Crawlers
                 this.CheckCrawlerIsReset();
                 this.CheckEndReached();
                 var oldNodeCount = this._data.ConnectivityTable[this._currentConnectivityIndex];
+                if (oldNodeCount != value && value > 0)
+                    this.CheckRemainingSpace(value);
                 this._data.ConnectivityTable[this._currentConnectivityIndex] = value;
                 if (oldNodeCount != value)
                     this.UpdateNodeIds();

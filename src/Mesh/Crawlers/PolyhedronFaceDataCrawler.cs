@@ -39,6 +39,8 @@ namespace Melmedex.Rom.Interop.Mesh.Crawlers
                 this.CheckCrawlerIsReset();
                 this.CheckEndReached();
                 var oldNodeCount = this._data.ConnectivityTable[this._baseIndex + this._currentFaceOffset];
+                if (oldNodeCount != value && value > 0)
+                    this.CheckRemainingSpace(value);
                 this._data.ConnectivityTable[this._baseIndex + this._currentFaceOffset] = value;
                 if (oldNodeCount != value)
                     this.UpdateNodeIds();

@@ -14,7 +14,7 @@ namespace Melmedex.Rom.Interop.Mesh.Wrappers
         {
             if (query == null)
             {
-                throw new ArgumentNullException("Given INodeQuery must not be null.");
+                throw new ArgumentNullException(nameof(query), "Given INodeQuery must not be null.");
             }
 
             _query = query;
