@@ -259,7 +259,15 @@ namespace Melmedex.Rom.Interop.Project
     public static IProject LoadProject(string projectFilePath)
     {
       var project = new Project();
-      project.Resume(projectFilePath);
+      try
+      {
+        project.Resume(projectFilePath);
+      }
+      catch
+      {
+        project.Dispose();
+        throw;
+      }
       return project;
     }
   }
